@@ -20,7 +20,8 @@ public class GameManagerScript : MonoBehaviour {
 			audio.Play();
 		}
 
-		audio.time += Time.time - previousFrameTime;
+		songTime += Time.time - previousFrameTime;
+		previousFrameTime = Time.time;
 
 		if (audio.time != lastReportedPlayheadPosition) {
 			// Average with each new playhead reading to smooth it, e.g. songTime 2 and playhead 4
