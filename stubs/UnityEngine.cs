@@ -235,7 +235,6 @@ namespace UnityEngine {
 		// The playhead moves on with Time while playing, as a playing sound does.
 		public float time {
 			get { return Time.time - startTime; }
-			set { startTime = Time.time - value; }
 		}
 
 		public void Play() {
