@@ -26,7 +26,7 @@ public class GameManagerScript : MonoBehaviour {
 		if (audio.time != lastReportedPlayheadPosition) {
 			// Average with each new playhead reading to smooth it, e.g. songTime 2 and playhead 4
 			// give 3.
-			songTime = (float)(songTime + audio.time) / 2.0f;
+			songTime = (songTime + audio.time) / 2.0f;
 			lastReportedPlayheadPosition = audio.time;
 		}
 
